@@ -1,5 +1,6 @@
 // The start: opens a scene of the build list, then runs one frame for each line of standard input.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -67,7 +68,7 @@ public static class Program
                 s += " " + sprite.color;
             else if (g.GetComponent<Renderer>() is Renderer clouds)
                 s += " offset " + clouds.material.offset;
-            if (g.GetComponent<Animator>()?.parameters is var values && values != null)
+            if (g.GetComponent<Animator>()?.parameters is Dictionary<string, object> values)
                 s += " " + string.Join(" ", values.Select(v => v.Key + "=" + v.Value));
             if (g.GetComponent<AudioSource>() is AudioSource audio && audio.isPlaying)
                 s += " sounds " + audio.playing.name + (audio.volume == 0 ? " (muted)" : "");

@@ -303,7 +303,7 @@ public class GameTests
         Play("Splash");
         Get<SplashController>("Splash").theLevelManager = null;
         Assert.Contains("LevelManager reference set to null", Printed(() => Run("130")));
-        Assert.Equal("Splash", SceneManager.GetActiveScene().name);
+        Assert.Equal(7, Scene);
     }
 
     [Fact]
@@ -347,9 +347,9 @@ public class GameTests
         Get<TroopController>("Troop 2").takeDamage(10);
         Get<TroopController>("Troop 3").takeDamage(10);
         Run("2");
-        Assert.Equal("Lose", SceneManager.GetActiveScene().name);
+        Assert.Equal(9, Scene);
         Run("click Play Again", "1");
-        Assert.Equal("Prototype", SceneManager.GetActiveScene().name);
+        Assert.Equal(8, Scene);
         Play("Lose", "click Quit", "1");
         Assert.True(Host.quit);
     }

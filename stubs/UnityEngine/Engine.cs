@@ -401,12 +401,11 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex;
-        public string name;
     }
 
     public static class SceneManager
     {
         public static void LoadScene(int sceneBuildIndex) => Host.load = sceneBuildIndex;
-        public static Scene GetActiveScene() => new Scene { buildIndex = Host.active, name = Host.scenes[Host.active].name };
+        public static Scene GetActiveScene() => new Scene { buildIndex = Host.active };
     }
 }

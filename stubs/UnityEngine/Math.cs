@@ -37,7 +37,6 @@ namespace UnityEngine
             float length = MathF.Sqrt(v.x * v.x + v.y * v.y + v.z * v.z);
             return length > 1e-5f ? new Vector3(v.x / length, v.y / length, v.z / length) : new Vector3(0, 0, 0);
         }
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
 
     /// <summary>A turn about the z axis only: the game is 2D.</summary>
@@ -64,7 +63,7 @@ namespace UnityEngine
         static System.Random random = new System.Random();
         public static void InitState(int seed) => random = new System.Random(seed);
         /// <summary>Both ends included.</summary>
-        public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
+        public static float Range(float min, float max) => min + random.Next(0, (1 << 24) + 1) / (float)(1 << 24) * (max - min);
         /// <summary>The max excluded.</summary>
         public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
     }

@@ -23,11 +23,7 @@ namespace UnityEngine
 
     public class Rigidbody2D : Component
     {
-        public Vector2 position
-        {
-            get => transform.position;
-            set => MovePosition(value);
-        }
+        public Vector2 position => transform.position;
 
         public void MovePosition(Vector2 target) => transform.position = new Vector3(target.x, target.y, transform.position.z);
     }
