@@ -38,6 +38,8 @@ public static class Program
             return;
         }
         bool counted = int.TryParse(words.FirstOrDefault(), out int frames);
+        if (!counted)
+            frames = 1;
         Input.axes.Clear();
         Input.held.Clear();
         foreach (string word in words.Skip(counted ? 1 : 0))
@@ -48,7 +50,7 @@ public static class Program
             else
                 Input.held.Add(word);
         }
-        for (int i = 0; i < (counted ? frames : 1) && !Host.quit; i++)
+        for (int i = 0; i < frames && !Host.quit; i++)
             Host.Frame();
     }
 
