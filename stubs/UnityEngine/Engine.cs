@@ -24,9 +24,9 @@ namespace UnityEngine
         public static bool operator ==(Object a, Object b) => a ? (b && ReferenceEquals(a, b)) : !b;
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static void Destroy(Object obj, float t = 0) =>
-            Host.destroys.Add(((obj as GameObject) ?? ((Component)obj).gameObject, Time.time + t));
-        public static void DontDestroyOnLoad(Object target) => ((target as GameObject) ?? ((Component)target).gameObject).kept = true;
+        static GameObject Owner(Object obj) => (obj as GameObject) ?? ((Component)obj).gameObject;
+        public static void Destroy(Object obj, float t = 0) => Host.destroys.Add((Owner(obj), Time.time + t));
+        public static void DontDestroyOnLoad(Object target) => Owner(target).kept = true;
         public static T[] FindObjectsOfType<T>() where T : Object =>
             Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.Cast<Object>().Prepend(g)).OfType<T>().ToArray();
 
@@ -245,7 +245,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static void LoadLevel(string name) => Host.load = Host.scenes.FindIndex(s => s.name == name);
+        public static void LoadLevel(string name) => Host.load = Host.BuildIndex(name);
         public static void Quit() => Host.quit = true;
     }
 
@@ -263,6 +263,8 @@ namespace UnityEngine
 
         public static void Scene(string name, Action build) => scenes.Add((name, build));
 
+        internal static int BuildIndex(string name) => scenes.FindIndex(s => s.name == name);
+
         /// <summary>Marks an object made while a scene is built as a template: never live, never found.</summary>
         public static GameObject Prefab(GameObject template)
         {
@@ -273,10 +275,9 @@ namespace UnityEngine
         /// <summary>Opens a scene as a fresh start does: nothing of before is kept.</summary>
         public static void Open(string name)
         {
-            foreach (GameObject g in objects.ToList())
-                g.kept = false;
+            objects.ForEach(g => g.kept = false);
             quit = false;
-            Load(scenes.FindIndex(s => s.name == name));
+            Load(BuildIndex(name));
         }
 
         public static void Frame()
