@@ -57,6 +57,10 @@ public class ActualThreatController : MonoBehaviour {
           Debug.Log("Troop encountered threat ");
         if (theTroopAudioClip) {
            AudioSource.PlayClipAtPoint(theTroopAudioClip, transform.position, soundFXVolume);
+        }
+        else {
+          Debug.Log(" No Actual threat troop audio clip set");
+        }
           // Troop damage
            TroopController theTroop = theCollider.gameObject.GetComponent<TroopController>();
            if (theTroop) {
@@ -65,10 +69,6 @@ public class ActualThreatController : MonoBehaviour {
            else {
              Debug.Log("Failed to find the Troop on the Collider in Threat Actual");
            }
-        }
-        else {
-          Debug.Log(" No Actual threat troop audio clip set");
-        }
      } 
    } 
 

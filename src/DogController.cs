@@ -36,7 +36,8 @@ void Awake() {
 	Vector2 clampedInput = Vector2.ClampMagnitude(new Vector2(inputX, inputY), 1.0f); 
 	// moveSpeed is a distance per frame, with no Time.deltaTime factor.
 	rb2D.MovePosition (rb2D.position + clampedInput * moveSpeed);
-	transform.up = Vector3.Normalize(new Vector3(inputX, inputY, 0));
+	if (inputX != 0 || inputY != 0)
+		transform.up = Vector3.Normalize(new Vector3(inputX, inputY, 0));
 
 	// The larger axis magnitude, from 0 to 1, drives the walk animation.
 	float highestInput = Mathf.Max(Mathf.Abs(inputX), Mathf.Abs(inputY));

@@ -151,6 +151,8 @@ public class GameTests
         Assert.Equal(x + 1, dog.position.x, 3);
         Assert.Equal(1f, dog.up.x, 3);
         Assert.Equal(1f, Get<Animator>("Dog").parameters["walkSpeed"]);
+        Run("1");
+        Assert.Equal(1f, dog.up.x, 3);
         Assert.Equal(dog.position.x, Find("Main Camera").transform.position.x, 3);
         Run("10 Horizontal=1 Sprint");
         Assert.Equal(x + 2.9f, dog.position.x, 3);
@@ -331,6 +333,10 @@ public class GameTests
         Run("1");
         Assert.Equal(5, Get<TroopController>("Troop 1").health);
         Assert.Equal("Troop Hurt", Get<AudioSource>("One shot audio").playing.name);
+        Array.ForEach(UnityEngine.Object.FindObjectsOfType<ActualThreatController>(), a => a.theTroopAudioClip = null);
+        mine.position = Find("Troop 2").transform.position;
+        Run("1");
+        Assert.Equal(5, Get<TroopController>("Troop 2").health);
     }
 
     [Fact]
