@@ -23,7 +23,7 @@ void Awake() {
 		// Move our ThreatMover object towards the bottom of the screen
 		// Calculate the new y position as the sum of the current position and the
 	   // speed times the amount of time that has passed since the last computation,  i.e. frame
-	   Vector3 newPos = new Vector3(this.transform.transform.position.x, transform.position.y - threatScrollSpeed * Time.deltaTime,
+	   Vector3 newPos = new Vector3(transform.position.x, transform.position.y - threatScrollSpeed * Time.deltaTime,
 		  transform.position.z);
 	   transform.position = newPos;
 	}
