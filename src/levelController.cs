@@ -11,12 +11,12 @@ public class levelController : MonoBehaviour {
 	public GameObject[] levelPath;
     public void assignWaypoints()
     {
-        GameObject gameControl = GameObject.FindGameObjectWithTag("Troop");
+        GameObject troop = GameObject.FindGameObjectWithTag("Troop");
         // Cleared first so the list holds only levelPath entries, in the same order.
-        gameControl.GetComponent<waypointMove>().waypoints.Clear();
+        troop.GetComponent<waypointMove>().waypoints.Clear();
         for (int i = 0; i < levelPath.Length; i++)
         {
-            gameControl.GetComponent<waypointMove>().waypoints.Add(levelPath[i].transform);
+            troop.GetComponent<waypointMove>().waypoints.Add(levelPath[i].transform);
         }
     }
 
