@@ -66,7 +66,7 @@ void Awake() {
      if (Input.GetButtonDown ("Flag")) {
        if (flagPrefab) {
          // The flag is placed at the dog's current position, one flag per button press.
-         GameObject myflag = Instantiate(flagPrefab, transform.position, Quaternion.identity) as GameObject;
+         GameObject myflag = Instantiate(flagPrefab, transform.position, Quaternion.identity);
          if (!myflag) {
            Debug.Log("Failed to create Flag");
          }

@@ -24,7 +24,7 @@ public class ThreatPublisher : MonoBehaviour {
       if (theCollider.tag == "Dog") {
         Debug.Log("Dog entered circle");
         // Create exclamation
-        GameObject myExclamation = Instantiate(exclamationPrefab, theCollider.transform.position, Quaternion.identity) as GameObject;
+        GameObject myExclamation = Instantiate(exclamationPrefab, theCollider.transform.position, Quaternion.identity);
         Debug.Log("Created an exclamation " + myExclamation);
       }
 

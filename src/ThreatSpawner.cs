@@ -24,14 +24,14 @@ public class ThreatSpawner : MonoBehaviour {
           // Float Random.Range includes both ends. The defaults give an area 50 wide and 425 tall.
           // Positions are not checked, so threats can overlap.
           Vector3 spawnLocation = new Vector3(Random.Range(xMin, xMax), Random.Range(yMin, yMax), 0);
-          GameObject myThreat = Instantiate(theGasThreatPrefab, spawnLocation, Quaternion.identity) as GameObject;
+          GameObject myThreat = Instantiate(theGasThreatPrefab, spawnLocation, Quaternion.identity);
           // Assign ThreatSpawner as my parent
           myThreat.transform.parent = gameObject.transform; 
        }
 	    // Instantiate landmine threats randomly
 	    for (int i=0; i < numMineThreats; i++) {
           Vector3 spawnLocation = new Vector3(Random.Range(xMin, xMax), Random.Range(yMin, yMax), 0);
-          GameObject myThreat = Instantiate(theMineThreatPrefab, spawnLocation, Quaternion.identity) as GameObject;
+          GameObject myThreat = Instantiate(theMineThreatPrefab, spawnLocation, Quaternion.identity);
           // Assign ThreatSpawner as my parent
           myThreat.transform.parent = gameObject.transform; 
        }

@@ -26,8 +26,8 @@ public class explosionDamage : MonoBehaviour {
 		float distance = Vector2.Distance (transform.position, hitPosition.position);
 		// Damage is 100 − 2.5^distance. Distance 0 gives 99 and distance 2 gives 94. Distance 5
 		// gives 2, and beyond about 5.03 the result is clamped to 0.
-		float damage = 100f -((Mathf.Pow (2.5f, distance)));
-		return (int)Mathf.Clamp((Mathf.RoundToInt (damage)), 0, 100);
+		float damage = 100f - Mathf.Pow (2.5f, distance);
+		return Mathf.Clamp(Mathf.RoundToInt (damage), 0, 100);
 	}
 
 }

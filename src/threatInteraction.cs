@@ -48,7 +48,7 @@ public class threatInteraction : MonoBehaviour
         anim = GetComponent<Animator>();
         // Float Random.Range includes both ends, e.g. min 2 and max 4 gives anything from 2 to 4
         // seconds.
-        detonateTimer = (Random.Range(detonateTimerMin, detonateTimerMax)); //set a random detonate timer from the min/max timer values so mines don't all pop at once
+        detonateTimer = Random.Range(detonateTimerMin, detonateTimerMax); //set a random detonate timer from the min/max timer values so mines don't all pop at once
         aud = GetComponent<AudioSource>();
     }
 
